@@ -380,6 +380,7 @@ namespace UnityEngine
 			{
 				foreach(MonoBehaviour b in o.GetComponents<MonoBehaviour>())
 				{
+					// Start once, before the behaviour's first Update.
 					if(b && b.enabled && o.active && b.started != start)
 					{
 						b.started = true;
