@@ -92,7 +92,7 @@ public static class Program
 	static void Show()
 	{
 		Console.WriteLine("level " + Engine.level + " fullscreen=" + Screen.fullScreen + " volume=" + AudioListener.volume);
-		foreach(GameObject o in Engine.objects.ToArray())
+		foreach(GameObject o in Engine.objects)
 		{
 			if(!o.active)
 			{

@@ -332,13 +332,10 @@ namespace UnityEngine
 			public float wake;
 		}
 
-		// For the tests: an empty scene and empty prefs, as at launch.
+		// For the tests: empty prefs and Time rewound, as at launch; Load empties the scene.
 		public static void Reset()
 		{
-			objects.Clear();
-			routines.Clear();
 			PlayerPrefs.values.Clear();
-			pending = null;
 			Time.time = 0;
 		}
 
