@@ -8,7 +8,7 @@ public class Menu3DSize : MonoBehaviour
 	// Use this for initialization
 	void Start() 
 	{
-		float ratio = Screen.width/(float)1024;
+		float ratio = Screen.width/1024f;
 		
 		transform.localScale = new Vector3(ratio,ratio,ratio);
 		

@@ -109,7 +109,7 @@ public class RacerPosition : MonoBehaviour
 			int pathNode = int.Parse(other.name);
 	
 			// Example: node 15 of 20 children gives 0.75; the last node gives exactly 1.
-			lapPercent = (float)pathNode/(float)racePathCount;
+			lapPercent = (float)pathNode/racePathCount;
 		
 			// Progress is ignored until node 1 is reached, so the starting grid position cannot
 			// count as a lap.
