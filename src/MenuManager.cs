@@ -110,7 +110,7 @@ public class MenuManager : MonoBehaviour
 		bool isWeb = (
 						Application.platform == RuntimePlatform.OSXEditor || 
 						Application.platform == RuntimePlatform.WindowsWebPlayer ||
-						Application.platform == RuntimePlatform.OSXWebPlayer) ? true : false;
+						Application.platform == RuntimePlatform.OSXWebPlayer);
 		
 		if(isWeb)
 		{
