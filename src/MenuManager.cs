@@ -138,7 +138,7 @@ public class MenuManager : MonoBehaviour
 		
 		// Records are stored as whole seconds for circuits 1 to 3 in array order; zero means no
 		// record and leaves the label empty.
-		foreach(UILabel txtTime in txtTimeRecords)
+		foreach(UILabel txtRecord in txtTimeRecords)
 		{
 			int tiempo = 0;
 			
@@ -170,11 +170,11 @@ public class MenuManager : MonoBehaviour
 						
 			if(tiempo != 0)
 			{
-				txtTime.text = minutosS + "' " + segundosS + "\"";
+				txtRecord.text = minutosS + "' " + segundosS + "\"";
 			}
 			else
 			{
-				txtTime.text = string.Empty;
+				txtRecord.text = string.Empty;
 			}
 			
 			i++;
