@@ -15,18 +15,24 @@ public class RaceTests : GameTest
 		return Obj(name).GetComponent<CarControl>();
 	}
 
-	/// <summary>The race for circuit 1 as the menu's BtnStartGame opens it, once it has started.</summary>
-	static void StartRace()
+	/// <summary>The race for circuit 1 as the menu's BtnStartGame opens it.</summary>
+	static void OpenRace()
 	{
 		Boot();
-		Type("click BtnCompetition", "click BtnPers", "click BtnCircuit", "click BtnStartGame", "wait 0.1");
+		Type("click BtnCompetition", "click BtnPers", "click BtnCircuit", "click BtnStartGame");
+	}
+
+	/// <summary>That race once it has started.</summary>
+	static void StartRace()
+	{
+		OpenRace();
+		Type("wait 0.1");
 	}
 
 	[Fact]
 	public void AiRacersStayIdleUntilTheRaceStarts()
 	{
-		Boot();
-		Type("click BtnCompetition", "click BtnPers", "click BtnCircuit", "click BtnStartGame");
+		OpenRace();
 		Assert.False(Obj("AI1").GetComponent<AIMotorMapping>().enabled || Obj("AI1").GetComponent<AIRespawnController>().enabled);
 		Type("wait 0.1");
 		Assert.True(Obj("AI1").GetComponent<AIMotorMapping>().enabled && Obj("AI1").GetComponent<AIRespawnController>().enabled);
