@@ -112,6 +112,7 @@ public static class Scenes
 			GameObject node = Make(i + string.Empty, path);
 			node.AddComponent<Collider>();
 			double angle = i * Math.PI / 10;
+			// Adding 0 turns a rounded -0 into 0, so that show prints 0.
 			node.transform.position = new Vector3((float)Math.Round(50 * Math.Sin(angle)) + 0, 0, (float)Math.Round(50 * Math.Cos(angle)) + 0);
 		}
 
